@@ -15,6 +15,7 @@ namespace RalneVan.Android {
     /// Static entry point to the native Android layer; every getter except GetVersionInfo and
     /// Initialized throws until Init has run.
     /// </summary>
+    [VersionInfo("1.0.0", "1", "main", "1")]
     public static class SdkAndroid {
         /// <summary>
         /// Seconds on the C# side; stored internally as whole milliseconds, so 2.5 becomes 2500 and
@@ -62,6 +63,7 @@ namespace RalneVan.Android {
                 new Logger().Warning("SDK already initialized!");
                 return;
             }
+            Log.Logger = new Logger();
 
             // JNI calls below need the calling thread attached to the Java VM.
             AndroidJNI.AttachCurrentThread();

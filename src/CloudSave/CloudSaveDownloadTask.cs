@@ -11,7 +11,8 @@ namespace RalneVan.Android.CloudSave
 	{
 		private Action<IProgressTask<Stream>> _progressChangedEvent;
 
-		private float Progress { set; get; }
+		public float Progress { private set; get; }
+		public event Action<IProgressTask<Stream>> ProgressChanged { add { _progressChangedEvent += value; } remove { _progressChangedEvent -= value; } }
 
 		public void OnDownloadSucceeded(ICloudSave save)
 		{

@@ -14,7 +14,8 @@ namespace RalneVan.Android.RemoteContent
         /// <summary>
         /// Progress is the value passed through from Java without change.
         /// </summary>
-        private float Progress { set; get; }
+        public float Progress { private set; get; }
+        public event Action<IProgressTask<T>> ProgressChanged { add { _progressChangedEvent += value; } remove { _progressChangedEvent -= value; } }
 
         public void OnDownloadProgress(float progress)
         {

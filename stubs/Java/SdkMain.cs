@@ -1,0 +1,280 @@
+// Stand-in for the SDK's native Android library and its game server: C# classes under their Java
+// names, doing the work on a local server folder (the url given to init).
+using System;
+using System.Globalization;
+using System.IO;
+using net.ralnevan.androidsdk.common;
+using net.ralnevan.androidsdk.events;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+namespace android.app
+{
+    /// <summary>
+    /// The stand-in device has a single thread: runOnUiThread runs the runnable at once.
+    /// </summary>
+    public class Activity
+    {
+        public void runOnUiThread(AndroidJavaRunnable runnable)
+        {
+            runnable();
+        }
+    }
+}
+
+namespace com.unity3d.player
+{
+    public static class UnityPlayer
+    {
+        public static readonly android.app.Activity currentActivity = new android.app.Activity();
+    }
+}
+
+namespace java.lang
+{
+    public static class Enum
+    {
+        /// <summary>
+        /// Case-sensitive, as in Java.
+        /// </summary>
+        public static object valueOf(Type enumClass, string name)
+        {
+            return System.Enum.Parse(enumClass, name);
+        }
+    }
+
+    public class Float
+    {
+        private readonly float _value;
+
+        public Float(float value)
+        {
+            _value = value;
+        }
+
+        public float floatValue()
+        {
+            return _value;
+        }
+    }
+}
+
+namespace java.io
+{
+    public class File
+    {
+        private readonly string _path;
+
+        public File(string path)
+        {
+            _path = path;
+        }
+
+        public string getAbsolutePath()
+        {
+            return Path.GetFullPath(_path);
+        }
+    }
+}
+
+namespace org.json
+{
+    public class JSONObject
+    {
+        private readonly JObject _json;
+
+        public JSONObject(string json)
+        {
+            _json = JObject.Parse(json);
+        }
+
+        public override string ToString()
+        {
+            return _json.ToString(Formatting.None);
+        }
+    }
+}
+
+namespace net.ralnevan.androidsdk
+{
+    public class VersionInfo
+    {
+        private readonly string[] _fields;
+
+        public VersionInfo(params string[] fields)
+        {
+            _fields = fields;
+        }
+
+        public string getVersion() { return _fields[0]; }
+        public string getRevision() { return _fields[1]; }
+        public string getBranch() { return _fields[2]; }
+        public string getBuild() { return _fields[3]; }
+    }
+
+    public static class SdkMain
+    {
+        private static int _socketTimeout = 30000;
+        private static EventTracker _eventTracker;
+
+        /// <summary>
+        /// The server folder, and the timeout for connecting to it in milliseconds.
+        /// </summary>
+        public static string Folder { get; private set; }
+        public static int ConnectionTimeout { get; private set; }
+
+        public static void onCreate(android.app.Activity activity)
+        {
+            Log.d("onCreate");
+        }
+
+        /// <summary>
+        /// The url is a path or a file:// url of the server folder; null means the working directory.
+        /// </summary>
+        public static void init(string apiToken, string url)
+        {
+            url = url ?? ".";
+            Folder = Path.GetFullPath(url.StartsWith("file://") ? url.Substring("file://".Length) : url);
+            Log.d("init: server folder " + Folder);
+        }
+
+        public static int getSocketTimeout()
+        {
+            return _socketTimeout;
+        }
+
+        public static void setSocketTimeout(float seconds)
+        {
+            _socketTimeout = (int) (seconds * 1000);
+        }
+
+        public static void setConnectionTimeout(float seconds)
+        {
+            ConnectionTimeout = (int) (seconds * 1000);
+        }
+
+        public static VersionInfo getVersionInfo()
+        {
+            return new VersionInfo("1.0.0", "1", "main", "1");
+        }
+
+        public static void onPause(android.app.Activity activity)
+        {
+            Append("events.txt", "pause");
+        }
+
+        public static void onResume(android.app.Activity activity)
+        {
+            Append("events.txt", "resume");
+        }
+
+        public static void onDestroy(android.app.Activity activity)
+        {
+            Append("events.txt", "destroy");
+        }
+
+        public static EventTracker getEventTracker()
+        {
+            return _eventTracker ?? (_eventTracker = new EventTracker());
+        }
+
+        internal static string PathOf(string name)
+        {
+            return Path.Combine(Folder, name);
+        }
+
+        internal static void Append(string file, params object[] fields)
+        {
+            var line = string.Join("|", Array.ConvertAll(fields, f => Convert.ToString(f, CultureInfo.InvariantCulture)));
+            System.IO.File.AppendAllText(PathOf(file), line + "\n");
+        }
+    }
+}
+
+namespace net.ralnevan.androidsdk.common
+{
+    public enum LogLevel
+    {
+        Debug,
+        Warning,
+        Error
+    }
+
+    /// <summary>
+    /// The device log: prints what is at or above the threshold.
+    /// </summary>
+    public static class Log
+    {
+        private static LogLevel _level = LogLevel.Debug;
+
+        public static LogLevel getLogLevel()
+        {
+            return _level;
+        }
+
+        public static void setLogLevel(LogLevel level)
+        {
+            _level = level;
+        }
+
+        public static void d(string message) { Print(LogLevel.Debug, message); }
+        public static void w(string message) { Print(LogLevel.Warning, message); }
+        public static void e(string message) { Print(LogLevel.Error, message); }
+
+        private static void Print(LogLevel level, string message)
+        {
+            if (level >= _level) Console.WriteLine(level.ToString()[0] + "/RalneVan: " + message);
+        }
+    }
+
+    public static class DateHelper
+    {
+        private const string Format = "yyyy-MM-dd'T'HH:mm:ss.fff'Z'";
+
+        public static string stringFromDate(DateTime date)
+        {
+            return date.ToUniversalTime().ToString(Format, CultureInfo.InvariantCulture);
+        }
+
+        public static DateTime dateFromString(string date)
+        {
+            return DateTime.ParseExact(date, Format, CultureInfo.InvariantCulture,
+                DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+        }
+    }
+}
+
+namespace net.ralnevan.androidsdk.events
+{
+    /// <summary>
+    /// Each event is one line of the server folder's events.txt, its properties as JSON.
+    /// </summary>
+    public class EventTracker
+    {
+        public void addSessionStartParams(org.json.JSONObject props)
+        {
+            SdkMain.Append("events.txt", "session", props);
+        }
+
+        public void customEvent(string name)
+        {
+            SdkMain.Append("events.txt", "custom", name);
+        }
+
+        public void customEvent(string name, org.json.JSONObject props)
+        {
+            SdkMain.Append("events.txt", "custom", name, props);
+        }
+
+        public void itemPurchased(string item, string transactionId, float price, string currency)
+        {
+            SdkMain.Append("events.txt", "purchase", item, transactionId, price, currency);
+        }
+
+        public void itemPurchased(string item, string transactionId, float price, string currency, org.json.JSONObject props)
+        {
+            SdkMain.Append("events.txt", "purchase", item, transactionId, price, currency, props);
+        }
+    }
+}
