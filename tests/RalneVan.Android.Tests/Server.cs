@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using RalneVan;
+using RalneVan.Android;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RalneVan.Android.Tests
+{
+    /// <summary>
+    /// One SDK start for the whole run, on a temporary server folder.
+    /// </summary>
+    static class Server
+    {
+        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "ralnevan-" + Guid.NewGuid().ToString("N"));
+        public static readonly string InitLog;
+
+        static Server()
+        {
+            Directory.CreateDirectory(Folder);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Folder, true);
+            var console = Console.Out;
+            var log = new StringWriter();
+            Console.SetOut(log);
+            SdkAndroid.Init("token", Folder);
+            Console.SetOut(console);
+            InitLog = log.ToString();
+        }
+
+        public static string[] Lines(string file)
+        {
+            return File.ReadAllLines(Path.Combine(Folder, file));
+        }
+
+        /// <summary>
+        /// Runs frames until the task ends.
+        /// </summary>
+        public static T Wait<T>(T task) where T : ITask
+        {
+            for (var frame = 0; !task.IsFinished(); frame++)
+            {
+                Assert.True(frame < 100, "task did not finish");
+                MessageQueue.Instance.Update();
+            }
+            return task;
+        }
+    }
+}
