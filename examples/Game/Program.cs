@@ -21,6 +21,10 @@ namespace Game
             SdkAndroid.GetEventTracker().TrackCustom("level_started", props);
             Console.WriteLine("Custom event level_started sent with " + props);
 
+            var content = Wait(SdkAndroid.GetContentManager().RequestContentList());
+            foreach (var item in content.Result)
+                Console.WriteLine("Content: " + item.Identifier);
+
             MessageQueue.Instance.OnApplicationPause(true);
             MessageQueue.Instance.OnApplicationPause(false);
             MessageQueue.Instance.OnDestroy();

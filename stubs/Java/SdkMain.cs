@@ -117,6 +117,7 @@ namespace net.ralnevan.androidsdk
     {
         private static int _socketTimeout = 30000;
         private static EventTracker _eventTracker;
+        private static rcontent.ContentManager _contentManager;
 
         /// <summary>
         /// The server folder, and the timeout for connecting to it in milliseconds.
@@ -179,6 +180,11 @@ namespace net.ralnevan.androidsdk
             return _eventTracker ?? (_eventTracker = new EventTracker());
         }
 
+        public static rcontent.ContentManager getContentManager()
+        {
+            return _contentManager ?? (_contentManager = new rcontent.ContentManager());
+        }
+
         internal static string PathOf(string name)
         {
             return Path.Combine(Folder, name);
@@ -188,6 +194,25 @@ namespace net.ralnevan.androidsdk
         {
             var line = string.Join("|", Array.ConvertAll(fields, f => Convert.ToString(f, CultureInfo.InvariantCulture)));
             System.IO.File.AppendAllText(PathOf(file), line + "\n");
+        }
+
+        /// <summary>
+        /// Copies a file in chunks, telling the fraction done after each.
+        /// </summary>
+        internal static void Copy(string from, string to, Action<float> progress)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            using (var input = System.IO.File.OpenRead(from))
+            using (var output = System.IO.File.Create(to))
+            {
+                var buffer = new byte[4096];
+                int read;
+                while ((read = input.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    output.Write(buffer, 0, read);
+                    progress((float) output.Length / input.Length);
+                }
+            }
         }
     }
 }

@@ -34,6 +34,15 @@ namespace RalneVan.Android.Tests
         }
 
         /// <summary>
+        /// The start of a PNG file: enough for its size to be read.
+        /// </summary>
+        public static byte[] Png(int width, int height)
+        {
+            return new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82,
+                0, 0, 0, (byte) width, 0, 0, 0, (byte) height, 8, 6, 0, 0, 0 };
+        }
+
+        /// <summary>
         /// Runs frames until the task ends.
         /// </summary>
         public static T Wait<T>(T task) where T : ITask
