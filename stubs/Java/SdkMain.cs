@@ -118,6 +118,7 @@ namespace net.ralnevan.androidsdk
         private static int _socketTimeout = 30000;
         private static EventTracker _eventTracker;
         private static rcontent.ContentManager _contentManager;
+        private static inapp.InAppManager _inAppManager;
 
         /// <summary>
         /// The server folder, and the timeout for connecting to it in milliseconds.
@@ -168,6 +169,7 @@ namespace net.ralnevan.androidsdk
         public static void onResume(android.app.Activity activity)
         {
             Append("events.txt", "resume");
+            if (_inAppManager != null) _inAppManager.Resume();
         }
 
         public static void onDestroy(android.app.Activity activity)
@@ -183,6 +185,11 @@ namespace net.ralnevan.androidsdk
         public static rcontent.ContentManager getContentManager()
         {
             return _contentManager ?? (_contentManager = new rcontent.ContentManager());
+        }
+
+        public static inapp.InAppManager getInAppManager()
+        {
+            return _inAppManager ?? (_inAppManager = new inapp.InAppManager());
         }
 
         internal static string PathOf(string name)

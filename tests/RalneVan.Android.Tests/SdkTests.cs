@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using RalneVan.Events;
 using RalneVan.Impl;
 using Xunit;
@@ -40,6 +41,7 @@ namespace RalneVan.Android.Tests
         [Fact]
         public void EventsAndLifecycleReachTheNativeSide()
         {
+            var before = File.Exists(Path.Combine(Server.Folder, "events.txt")) ? Server.Lines("events.txt").Length : 0;
             var tracker = SdkAndroid.GetEventTracker();
             var props = new Props { { "level", 3 }, { "mode", "arcade" } };
             tracker.StartSession(props);
@@ -54,7 +56,7 @@ namespace RalneVan.Android.Tests
             Assert.Equal(new[] {
                 "session|" + json, "custom|start", "custom|win|" + json, "purchase|sword|t1|1.5|EUR",
                 "purchase|shield|t2|2|USD|" + json, "pause", "resume", "destroy"
-            }, Server.Lines("events.txt"));
+            }, Server.Lines("events.txt").Skip(before));
         }
     }
 }
