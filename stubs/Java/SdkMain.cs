@@ -119,6 +119,7 @@ namespace net.ralnevan.androidsdk
         private static EventTracker _eventTracker;
         private static rcontent.ContentManager _contentManager;
         private static inapp.InAppManager _inAppManager;
+        private static login.LoginManager _loginManager;
 
         /// <summary>
         /// The server folder, and the timeout for connecting to it in milliseconds.
@@ -190,6 +191,11 @@ namespace net.ralnevan.androidsdk
         public static inapp.InAppManager getInAppManager()
         {
             return _inAppManager ?? (_inAppManager = new inapp.InAppManager());
+        }
+
+        public static login.LoginManager getLoginManager()
+        {
+            return _loginManager ?? (_loginManager = new login.LoginManager());
         }
 
         internal static string PathOf(string name)

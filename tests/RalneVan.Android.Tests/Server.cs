@@ -34,6 +34,18 @@ namespace RalneVan.Android.Tests
         }
 
         /// <summary>
+        /// Two accounts, the first with an avatar.
+        /// </summary>
+        public static void Users()
+        {
+            File.WriteAllBytes(Path.Combine(Folder, "ann.png"), Png(5, 4));
+            File.WriteAllLines(Path.Combine(Folder, "users.txt"), new[] {
+                "tok-ann|u1|ann@example.com|Ann|Lee|annie|female|18|2|3|1990|ann.png",
+                "tok-bob|u2|bob@example.com|Bob|Ray|bobby|male|21|4|5|1985|"
+            });
+        }
+
+        /// <summary>
         /// The start of a PNG file: enough for its size to be read.
         /// </summary>
         public static byte[] Png(int width, int height)
