@@ -120,6 +120,7 @@ namespace net.ralnevan.androidsdk
         private static rcontent.ContentManager _contentManager;
         private static inapp.InAppManager _inAppManager;
         private static login.LoginManager _loginManager;
+        private static push.PushAgent _pushAgent;
 
         /// <summary>
         /// The server folder, and the timeout for connecting to it in milliseconds.
@@ -196,6 +197,11 @@ namespace net.ralnevan.androidsdk
         public static login.LoginManager getLoginManager()
         {
             return _loginManager ?? (_loginManager = new login.LoginManager());
+        }
+
+        public static push.PushAgent getPushAgent()
+        {
+            return _pushAgent ?? (_pushAgent = new push.PushAgent());
         }
 
         internal static string PathOf(string name)
