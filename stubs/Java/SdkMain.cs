@@ -121,6 +121,7 @@ namespace net.ralnevan.androidsdk
         private static inapp.InAppManager _inAppManager;
         private static login.LoginManager _loginManager;
         private static push.PushAgent _pushAgent;
+        private static storage.StorageManager _storageManager;
 
         /// <summary>
         /// The server folder, and the timeout for connecting to it in milliseconds.
@@ -202,6 +203,11 @@ namespace net.ralnevan.androidsdk
         public static push.PushAgent getPushAgent()
         {
             return _pushAgent ?? (_pushAgent = new push.PushAgent());
+        }
+
+        public static storage.StorageManager getStorageManager()
+        {
+            return _storageManager ?? (_storageManager = new storage.StorageManager());
         }
 
         internal static string PathOf(string name)
