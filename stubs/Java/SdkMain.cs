@@ -122,6 +122,7 @@ namespace net.ralnevan.androidsdk
         private static login.LoginManager _loginManager;
         private static push.PushAgent _pushAgent;
         private static storage.StorageManager _storageManager;
+        private static leaderboards.LeaderboardManager _leaderboardManager;
 
         /// <summary>
         /// The server folder, and the timeout for connecting to it in milliseconds.
@@ -208,6 +209,19 @@ namespace net.ralnevan.androidsdk
         public static storage.StorageManager getStorageManager()
         {
             return _storageManager ?? (_storageManager = new storage.StorageManager());
+        }
+
+        public static leaderboards.LeaderboardManager getLeaderboardManager()
+        {
+            return _leaderboardManager ?? (_leaderboardManager = new leaderboards.LeaderboardManager());
+        }
+
+        /// <summary>
+        /// The server can be reached while its folder exists.
+        /// </summary>
+        internal static bool Online
+        {
+            get { return Directory.Exists(Folder); }
         }
 
         internal static string PathOf(string name)

@@ -17,7 +17,7 @@ namespace net.ralnevan.androidsdk.storage
 
         public void refreshSaveGameList(AndroidJavaProxy listener)
         {
-            if (!Directory.Exists(SdkMain.Folder))
+            if (!SdkMain.Online)
             {
                 listener.Invoke("onQueryFailed", "Server folder not reachable");
                 return;
