@@ -123,6 +123,8 @@ namespace net.ralnevan.androidsdk
         private static push.PushAgent _pushAgent;
         private static storage.StorageManager _storageManager;
         private static leaderboards.LeaderboardManager _leaderboardManager;
+        private static reachability.ReachabilityManager _reachabilityManager;
+        private static achievements.AchievementManager _achievementManager;
 
         /// <summary>
         /// The server folder, and the timeout for connecting to it in milliseconds.
@@ -132,6 +134,7 @@ namespace net.ralnevan.androidsdk
 
         public static void onCreate(android.app.Activity activity)
         {
+            CurrentContextStorage.Context = activity;
             Log.d("onCreate");
         }
 
@@ -216,6 +219,16 @@ namespace net.ralnevan.androidsdk
             return _leaderboardManager ?? (_leaderboardManager = new leaderboards.LeaderboardManager());
         }
 
+        public static reachability.ReachabilityManager getReachabilityManager()
+        {
+            return _reachabilityManager ?? (_reachabilityManager = new reachability.ReachabilityManager());
+        }
+
+        public static achievements.AchievementManager getAchievementManager()
+        {
+            return _achievementManager ?? (_achievementManager = new achievements.AchievementManager());
+        }
+
         /// <summary>
         /// The server can be reached while its folder exists.
         /// </summary>
@@ -292,6 +305,36 @@ namespace net.ralnevan.androidsdk.common
         }
     }
 
+    public static class CurrentContextStorage
+    {
+        internal static android.app.Activity Context;
+
+        public static android.app.Activity getAppContext()
+        {
+            return Context;
+        }
+    }
+
+    public static class SdkUtils
+    {
+        /// <summary>
+        /// The addresses of the pages that the stand-in device opened, in order.
+        /// </summary>
+        public static readonly System.Collections.Generic.List<string> OpenedPages = new System.Collections.Generic.List<string>();
+
+        public static bool isNetworkAvailable(android.app.Activity context)
+        {
+            return SdkMain.Online;
+        }
+
+        public static void openFacebookPage(string pageId)
+        {
+            var address = "https://www.facebook.com/" + pageId;
+            OpenedPages.Add(address);
+            Log.d("Opening " + address);
+        }
+    }
+
     public static class DateHelper
     {
         private const string Format = "yyyy-MM-dd'T'HH:mm:ss.fff'Z'";
@@ -306,6 +349,20 @@ namespace net.ralnevan.androidsdk.common
             return DateTime.ParseExact(date, Format, CultureInfo.InvariantCulture,
                 DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
         }
+    }
+}
+
+namespace net.ralnevan.androidsdk.reachability
+{
+    public class ReachabilityManager
+    {
+    }
+}
+
+namespace net.ralnevan.androidsdk.achievements
+{
+    public class AchievementManager
+    {
     }
 }
 
