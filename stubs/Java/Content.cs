@@ -72,16 +72,7 @@ namespace net.ralnevan.androidsdk.rcontent
 
         public void download(AndroidJavaProxy listener)
         {
-            try
-            {
-                SdkMain.Copy(_file, getCachedFilePath(), p => listener.Invoke("onDownloadProgress", this, new java.lang.Float(p)));
-            }
-            catch (IOException e)
-            {
-                listener.Invoke("onDownloadFailed", this, e.Message);
-                return;
-            }
-            listener.Invoke("onDownloadSucceeded", this, new java.io.File(getCachedFilePath()));
+            SdkMain.Download(_file, getCachedFilePath(), listener, this, new java.io.File(getCachedFilePath()));
         }
     }
 }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -43,13 +42,13 @@ namespace net.ralnevan.androidsdk.inapp
         public void init(string publicKey, AndroidJavaProxy purchaseListener, AndroidJavaProxy listener)
         {
             _purchaseListener = purchaseListener;
-            var file = SdkMain.PathOf("products.txt");
-            if (!File.Exists(file))
+            var records = SdkMain.Records("products.txt");
+            if (records == null)
             {
-                listener.Invoke("onTaskFailed", "No product catalogue at " + file);
+                listener.Invoke("onTaskFailed", "No product catalogue in " + SdkMain.Folder);
                 return;
             }
-            _products = File.ReadAllLines(file).Where(l => l.Length > 0).Select(l => new Product(l.Split('|'))).ToArray();
+            _products = records.Select(f => new Product(f)).ToArray();
             listener.Invoke("onTaskSucceeded");
         }
 

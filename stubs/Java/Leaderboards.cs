@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using net.ralnevan.androidsdk.common;
 using UnityEngine;
@@ -50,13 +49,13 @@ namespace net.ralnevan.androidsdk.leaderboards
         /// </summary>
         public void queryLeaderboards(AndroidJavaProxy listener)
         {
-            var file = SdkMain.PathOf("leaderboards.txt");
-            if (!File.Exists(file))
+            var records = SdkMain.Records("leaderboards.txt");
+            if (records == null)
             {
-                listener.Invoke("onTaskFailed", "No leaderboards at " + file);
+                listener.Invoke("onTaskFailed", "No leaderboards in " + SdkMain.Folder);
                 return;
             }
-            _leaderboards = File.ReadAllLines(file).Where(l => l.Length > 0).Select(l => new Leaderboard(l.Split('|'))).ToArray();
+            _leaderboards = records.Select(f => new Leaderboard(f)).ToArray();
             listener.Invoke("onTaskSucceeded");
         }
 
@@ -130,9 +129,7 @@ namespace net.ralnevan.androidsdk.leaderboards
         /// </summary>
         private IEnumerable<Score> Ranking(DateTime? date)
         {
-            var file = SdkMain.PathOf("scores.txt");
-            var rows = (File.Exists(file) ? File.ReadAllLines(file) : new string[0]).Select(l => l.Split('|'))
-                .Where(f => f[0] == getIdentifier() && (date == null || DateHelper.dateFromString(f[4]).Date == date.Value.Date));
+            var rows = (SdkMain.Records("scores.txt") ?? new string[0][]).Where(f => f[0] == getIdentifier() && (date == null || DateHelper.dateFromString(f[4]).Date == date.Value.Date));
             Func<string[], float> value = f => float.Parse(f[3], CultureInfo.InvariantCulture);
             var sorted = getSortOrder() == SortOrder.DESCENDING ? rows.OrderByDescending(value) : rows.OrderBy(value);
             return sorted.GroupBy(f => f[1]).Select((g, i) => new Score(g.First(), i + 1));

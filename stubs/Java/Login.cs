@@ -21,9 +21,8 @@ namespace net.ralnevan.androidsdk.login
         /// </summary>
         public void loginWithFacebook(string token, AndroidJavaProxy listener)
         {
-            var file = SdkMain.PathOf("users.txt");
-            var fields = string.IsNullOrEmpty(token) || !File.Exists(file) ? null
-                : File.ReadAllLines(file).Select(l => l.Split('|')).FirstOrDefault(f => f[0] == token);
+            var users = SdkMain.Records("users.txt");
+            var fields = string.IsNullOrEmpty(token) || users == null ? null : users.FirstOrDefault(f => f[0] == token);
             if (fields == null)
             {
                 listener.Invoke("onTaskFailed", "Facebook token not accepted");

@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using net.ralnevan.androidsdk.common;
 using net.ralnevan.androidsdk.events;
 using Newtonsoft.Json;
@@ -246,6 +247,35 @@ namespace net.ralnevan.androidsdk
         {
             var line = string.Join("|", Array.ConvertAll(fields, f => Convert.ToString(f, CultureInfo.InvariantCulture)));
             System.IO.File.AppendAllText(PathOf(file), line + "\n");
+        }
+
+        /// <summary>
+        /// The records of a server file, one a line with | between fields; null when it is missing.
+        /// </summary>
+        internal static string[][] Records(string name)
+        {
+            var file = PathOf(name);
+            return System.IO.File.Exists(file)
+                ? System.IO.File.ReadAllLines(file).Where(l => l.Length > 0).Select(l => l.Split('|')).ToArray() : null;
+        }
+
+        /// <summary>
+        /// Downloads for a listener: onDownloadProgress(item, Float) after each chunk, then
+        /// onDownloadSucceeded with the given arguments, the item first, or onDownloadFailed(item, message).
+        /// </summary>
+        internal static void Download(string from, string to, AndroidJavaProxy listener, params object[] succeeded)
+        {
+            var item = succeeded[0];
+            try
+            {
+                Copy(from, to, p => listener.Invoke("onDownloadProgress", item, new java.lang.Float(p)));
+            }
+            catch (IOException e)
+            {
+                listener.Invoke("onDownloadFailed", item, e.Message);
+                return;
+            }
+            listener.Invoke("onDownloadSucceeded", succeeded);
         }
 
         /// <summary>

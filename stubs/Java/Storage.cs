@@ -114,16 +114,7 @@ namespace net.ralnevan.androidsdk.storage
 
         public void download(AndroidJavaProxy listener)
         {
-            try
-            {
-                SdkMain.Copy(Cloud, getFilePath(), p => listener.Invoke("onDownloadProgress", this, new java.lang.Float(p)));
-            }
-            catch (IOException e)
-            {
-                listener.Invoke("onDownloadFailed", this, e.Message);
-                return;
-            }
-            listener.Invoke("onDownloadSucceeded", this);
+            SdkMain.Download(Cloud, getFilePath(), listener, this);
         }
     }
 }
