@@ -191,10 +191,10 @@ namespace RalneVan.Android {
             SdkGuard();
             // Fractions below a millisecond are truncated, e.g. 0.0015 seconds becomes 1.
             _timeout = (int) (timeout*1000);
-            // Socket and connection timeouts are both set from the same value, passed in seconds
-            // as a float.
-            _sdkMain.CallStatic("setSocketTimeout", timeout);
-            _sdkMain.CallStatic("setConnectionTimeout", timeout);
+            // Socket and connection timeouts are both set from the same value, passed in whole
+            // milliseconds.
+            _sdkMain.CallStatic("setSocketTimeout", _timeout);
+            _sdkMain.CallStatic("setConnectionTimeout", _timeout);
         }
 
         private static IVersionInfo GetNativeVersion() {

@@ -154,14 +154,14 @@ namespace net.ralnevan.androidsdk
             return _socketTimeout;
         }
 
-        public static void setSocketTimeout(float seconds)
+        public static void setSocketTimeout(int milliseconds)
         {
-            _socketTimeout = (int) (seconds * 1000);
+            _socketTimeout = milliseconds;
         }
 
-        public static void setConnectionTimeout(float seconds)
+        public static void setConnectionTimeout(int milliseconds)
         {
-            ConnectionTimeout = (int) (seconds * 1000);
+            ConnectionTimeout = milliseconds;
         }
 
         public static VersionInfo getVersionInfo()
