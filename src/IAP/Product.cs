@@ -82,7 +82,11 @@ namespace RalneVan.Android.IAP
             {
                 var value = json.Call<AndroidJavaObject>("get", key);
                 result.Add(key.Call<string>("toString"), value.Call<string>("toString"));
+                key.Dispose();
+                value.Dispose();
             }
+            jKeysArray.Dispose();
+            jKeys.Dispose();
             return result;
         }
 

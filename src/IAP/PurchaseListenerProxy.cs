@@ -1,3 +1,4 @@
+using System.Linq;
 using RalneVan.IAP;
 using UnityEngine;
 
@@ -48,9 +49,9 @@ namespace RalneVan.Android.IAP
             {
                 Log.D("Unknown method called:" + methodName);
             }
-            // All Java arguments are disposed after the listener returns. The products passed to
-            // the listener still hold these now-disposed objects.
-            foreach (var jo in javaArgs)
+            // The Java arguments after the product are disposed after the listener returns; the
+            // product object is kept by the product passed to the listener.
+            foreach (var jo in javaArgs.Skip(1))
             {
                 jo.Dispose();
             }

@@ -35,7 +35,7 @@ namespace UnityEngine
     {
         private static readonly List<object> Handles = new List<object> { null };
 
-        internal readonly object JavaObject;
+        internal object JavaObject;
 
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -87,8 +87,12 @@ namespace UnityEngine
             return ConvertResult<T>(Invoke(JavaObject.GetType(), JavaObject, methodName, args));
         }
 
+        /// <summary>
+        /// Releases the reference: the wrapper stands for null from now on.
+        /// </summary>
         public void Dispose()
         {
+            JavaObject = null;
         }
 
         /// <summary>
