@@ -4,8 +4,8 @@ using UnityEngine;
 namespace RalneVan.Android.Login
 {
     /// <summary>
-    /// Success is handed to the main loop to load the file, but failure calls the listener directly
-    /// on the calling thread.
+    /// Success and failure are both handed to the main loop: success to load the file, failure to
+    /// call the listener.
     /// </summary>
     internal class AvatarListenerProxy : AndroidJavaProxy
     {
@@ -28,7 +28,8 @@ namespace RalneVan.Android.Login
             }
             else if (methodName == "onDownloadFailed")
             {
-                _listener.OnDownloadFailed(javaArgs[0].Call<string>("toString"));
+                string error = javaArgs[0].Call<string>("toString");
+                MessageQueue.Instance.PostAction(() => _listener.OnDownloadFailed(error));
             }
             else
             {

@@ -9,7 +9,7 @@ namespace RalneVan.Android.RemoteContent
     {
         public override void OnDownloadSucceeded ( string path  )
         {
-            RalneVan.Impl.WwwAsyncLoader.LoadFile ( path, this );
+            MessageQueue.Instance.PostAction ( () => RalneVan.Impl.WwwAsyncLoader.LoadFile ( path, this ) );
         }
     }
 }

@@ -25,7 +25,7 @@ namespace RalneVan.Android.RemoteContent
 
         public void OnDownloadFailed(string errorMessage)
         {
-            Finish(false, errorMessage);
+            MessageQueue.Instance.PostAction(() => Finish(false, errorMessage));
         }
 
         public abstract void OnDownloadSucceeded(string path);
