@@ -81,7 +81,7 @@ namespace RalneVan.Android.IAP
 		public static IProduct[] ProductsFromJavaObjects(AndroidJavaObject obj)
 		{
 			// A null native reference gives an empty array instead of failing in the conversion.
-			if (obj.GetRawObject().ToInt32() == 0)
+			if (obj == null || obj.GetRawObject().ToInt32() == 0)
 			{
 				Log.D("No products received");
 				return new IProduct[0];

@@ -26,7 +26,7 @@ namespace net.ralnevan.androidsdk.inapp
 {
     public class InAppManager
     {
-        private Product[] _products = new Product[0];
+        private Product[] _products;
         private readonly List<Product> _purchased = new List<Product>();
         private AndroidJavaProxy _purchaseListener;
         private Purchase _pending;
@@ -52,6 +52,9 @@ namespace net.ralnevan.androidsdk.inapp
             listener.Invoke("onTaskSucceeded");
         }
 
+        /// <summary>
+        /// Null until init has read the catalogue.
+        /// </summary>
         public Product[] getProducts()
         {
             return _products;
