@@ -54,6 +54,11 @@ namespace RalneVan.Android.Tests
             Assert.Equal(new[] { 3, 2 }, new[] { texture.width, texture.height });
             Assert.NotNull(Server.Wait(manager.GetContentById("level.bin").DownloadAsBundle()).Result);
             Assert.Equal(2, Server.Wait(pic.ReadTextureFromCache()).Result.height);
+
+            File.Delete(Path.Combine(Server.Folder, "content", "notes.txt"));
+            var failed = notes.DownloadAsText();
+            Assert.False(failed.IsFinished());
+            Assert.True(Server.Wait(failed).IsFailed());
         }
     }
 }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using RalneVan.Android.IAP;
 using RalneVan.IAP;
+using UnityEngine;
 using Xunit;
 using InAppManager = net.ralnevan.androidsdk.inapp.InAppManager;
 
@@ -11,6 +13,7 @@ namespace RalneVan.Android.Tests
     {
         private readonly List<string> _heard = new List<string>();
         private readonly IInAppPurchaseManager _manager;
+        private IProduct _failed;
 
         public IapTests()
         {
@@ -38,6 +41,9 @@ namespace RalneVan.Android.Tests
             var init = Server.Wait(_manager.Init("key", this));
             Assert.True(init.IsFailed());
             Assert.Contains("No product catalogue", init.ErrorMessage);
+
+            var beforeInit = new InAppPurchaseManagerAndroid(new AndroidJavaObject("net.ralnevan.androidsdk.inapp.InAppManager"));
+            Assert.Empty(beforeInit.GetProducts());
         }
 
         [Fact]
@@ -50,6 +56,9 @@ namespace RalneVan.Android.Tests
             ReturnFromStore();
             Assert.False(_manager.PurchaseInProgress);
             Assert.Equal(new[] { "failed coins Payment declined by the store" }, _heard);
+            _manager.LaunchPurchaseFlow(_failed);
+            ReturnFromStore();
+            Assert.Equal(_heard[0], _heard[1]);
 
             InAppManager.Paid = true;
             try
@@ -61,7 +70,7 @@ namespace RalneVan.Android.Tests
             {
                 InAppManager.Paid = false;
             }
-            Assert.Matches("^bought noads order-[0-9a-f]{32} noads 2.49 EUR$", _heard[1]);
+            Assert.Matches("^bought noads order-[0-9a-f]{32} noads 2.49 EUR$", _heard[2]);
             Assert.Equal(new[] { "noads" }, _manager.GetPurchasedNonConsumables().Select(p => p.Identifier));
         }
 
@@ -79,6 +88,7 @@ namespace RalneVan.Android.Tests
 
         void IPurchaseListener.OnPurchaseFailed(IProduct product, string reason)
         {
+            _failed = product;
             _heard.Add("failed " + product.Identifier + " " + reason);
         }
 

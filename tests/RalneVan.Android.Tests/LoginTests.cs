@@ -35,7 +35,9 @@ namespace RalneVan.Android.Tests
             var texture = Server.Wait(manager.DownloadAvatar()).Result;
             Assert.Equal(new[] { 5, 4 }, new[] { texture.width, texture.height });
             manager.Logout();
-            Assert.Equal("Nobody is logged in", Server.Wait(manager.DownloadAvatar()).ErrorMessage);
+            var failed = manager.DownloadAvatar();
+            Assert.False(failed.IsFinished());
+            Assert.Equal("Nobody is logged in", Server.Wait(failed).ErrorMessage);
         }
 
         private static string Describe(IUserProfile p)
