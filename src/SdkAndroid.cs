@@ -44,7 +44,7 @@ namespace RalneVan.Android {
         private static RalneVan.Push.IPushManager _pushManager;
         private static RalneVan.Achievements.IAchievementManager _achievementManager;
         private static RalneVan.Leaderboards.ILeaderboardManager _leaderboardManager;
-        private static RalneVan.CloudSave.ICloudSaveManager _cloudSaveCollection;
+        private static RalneVan.CloudSave.ICloudSaveManager _cloudSaveManager;
         private static RalneVan.Reachability.IReachabilityManager _reachabilityManager;
         private static AndroidJavaClass _sdkMain;
         private static IVersionInfo _versionInfo;
@@ -120,7 +120,7 @@ namespace RalneVan.Android {
 
         public static RalneVan.CloudSave.ICloudSaveManager GetCloudSaveManager() {
             SdkGuard();
-            return _cloudSaveCollection ?? (_cloudSaveCollection = new CloudSaveManagerAndroid(_sdkMain.CallStatic<AndroidJavaObject>("getStorageManager")));
+            return _cloudSaveManager ?? (_cloudSaveManager = new CloudSaveManagerAndroid(_sdkMain.CallStatic<AndroidJavaObject>("getStorageManager")));
         }
 
         public static RalneVan.Achievements.IAchievementManager GetAchievementManager() {

@@ -54,11 +54,11 @@ namespace RalneVan.Android.Achievements
 		/// </summary>
 		public static IEnumerable<IAchievement> ConvertArray(AndroidJavaObject obj)
 		{
-			var ach_res = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]>(obj.GetRawObject());
-			Log.D("Received: " + ach_res.Length + " achievements");
+			var nativeAchievements = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]>(obj.GetRawObject());
+			Log.D("Received: " + nativeAchievements.Length + " achievements");
 
 			var achievements = new List<IAchievement>();
-			foreach (var o in ach_res)
+			foreach (var o in nativeAchievements)
 			{
 				achievements.Add(new Achievement(o));
 			}

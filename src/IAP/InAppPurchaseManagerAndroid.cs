@@ -86,11 +86,11 @@ namespace RalneVan.Android.IAP
 				Log.D("No products received");
 				return new IProduct[0];
 			}
-			var prod_res = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]>(obj.GetRawObject());
-			Log.D("Received: " + prod_res.Length + " products");
+			var nativeProducts = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]>(obj.GetRawObject());
+			Log.D("Received: " + nativeProducts.Length + " products");
 
 			var products = new List<IProduct>();
-			foreach (var o in prod_res)
+			foreach (var o in nativeProducts)
 			{
 				products.Add(Product.FromJavaObject(o));
 			}
