@@ -28,8 +28,7 @@ namespace RalneVan.Android
 		public static AndroidJavaObject ConvertDateTime(DateTime date)
 		{
 			var dateString = Impl.DateHelper.StringFromDate(date);
-			var o = JavaDateHelper.CallStatic<AndroidJavaObject>("dateFromString", dateString);
-			return o;
+			return JavaDateHelper.CallStatic<AndroidJavaObject>("dateFromString", dateString);
 		}
 
 		public static List<T> ConvertArray<T>(AndroidJavaObject androidArray, Func<AndroidJavaObject, T> converter)
@@ -38,8 +37,7 @@ namespace RalneVan.Android
 			var list = new List<T>(nativeObjects.Length);
 			foreach (var obj in nativeObjects)
 			{
-				var converted = converter(obj);
-				list.Add(converted);
+				list.Add(converter(obj));
 			}
 			return list;
 		}

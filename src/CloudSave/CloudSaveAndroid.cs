@@ -69,8 +69,7 @@ namespace RalneVan.Android.CloudSave
 				return null;
 			}
 			Log.D("Read content of " + Identifier + " to '" + path + "'");
-			var stream = new FileStream(path, FileMode.Open, FileAccess.Read);
-			return stream;
+			return new FileStream(path, FileMode.Open, FileAccess.Read);
 		}
 
 		/// <summary>
@@ -89,8 +88,7 @@ namespace RalneVan.Android.CloudSave
 		public static IEnumerable<ICloudSave> ConvertArray(AndroidJavaObject obj)
 		{
 			var objs = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]>(obj.GetRawObject());
-			var saves = objs.Select(x => (ICloudSave) new CloudSaveAndroid(x)).ToList();
-			return saves;
+			return objs.Select(x => new CloudSaveAndroid(x)).ToList();
 		}
 	}
 }

@@ -48,9 +48,7 @@ namespace RalneVan.Android.Login
 
         public IUserProfile GetUserProfile()
         {
-            AndroidJavaObject obj = _manager.Call<AndroidJavaObject>("getUserProfile");
-
-            return ConvertUserProfile(obj);
+            return ConvertUserProfile(_manager.Call<AndroidJavaObject>("getUserProfile"));
         }
 
         /// <summary>

@@ -39,8 +39,7 @@ namespace RalneVan.Android.RemoteContent
         {
             // Returns null when no item matches the id; if identifiers repeat, the first match
             // wins.
-            var res = _contentList.FirstOrDefault(c => c.Identifier == id);
-            return res;
+            return _contentList.FirstOrDefault(c => c.Identifier == id);
         }
 
         /// <summary>
@@ -75,9 +74,7 @@ namespace RalneVan.Android.RemoteContent
         private IEnumerable<ContentAndroid> GetContentListInternal ()
         {
             var arrayRaw = _manager.Call<AndroidJavaObject>("getContentList");
-            List<ContentAndroid> array = AndroidHelper.ConvertArray(arrayRaw, ContentFromJavaObject);
-            
-            return array;
+            return AndroidHelper.ConvertArray(arrayRaw, ContentFromJavaObject);
         }
     }
 }
